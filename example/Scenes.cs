@@ -117,6 +117,7 @@ public static class Scenes
 		var play = Add<GamePlayController>("GamePlayController");
 		play.Robot = Obj("Robot");
 		play.Robot.AddComponent<GetPlayer>();
+		play.Robot.AddComponent<Collider>();
 		play.RobotAnimator = play.Robot.AddComponent<Animator>();
 		play.RobotParentReff = Obj("RobotParent", play.Robot);
 		play.Guns = new[] { Obj("Gun1", play.Robot), Obj("Gun2", play.Robot) };
