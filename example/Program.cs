@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Host
 {
-	public static bool quit;
+	static bool quit;
 
 	static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
