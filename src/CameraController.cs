@@ -25,6 +25,7 @@ public class CameraController : MonoBehaviour {
 
 	public void findCameras()
 	{
+		CancelInvoke ("findCameras");
 		leftCamera = GameObject.FindGameObjectWithTag ("Camera1");
 		rightCamera = GameObject.FindGameObjectWithTag ("Camera2");
 		frontCamera = GameObject.FindGameObjectWithTag ("Camera3");
@@ -43,8 +44,8 @@ public class CameraController : MonoBehaviour {
 
 	public void LeftCameraActive()
 	{
-		// Only this entry point searches again if the cameras are still missing; the other
-		// switches assume findCameras has already run.
+		// Each switch searches first if the cameras are still missing; the search cancels the
+		// delayed one, which would no longer find the cameras it hid.
 		if (!leftCamera) {
 			findCameras ();
 		}
@@ -56,6 +57,9 @@ public class CameraController : MonoBehaviour {
 	}
 	public void RightCameraActive()
 	{
+		if (!leftCamera) {
+			findCameras ();
+		}
 		rightCamera.SetActive (true);
 		leftCamera.SetActive (false);
 		frontCamera.SetActive (false);
@@ -64,6 +68,9 @@ public class CameraController : MonoBehaviour {
 	}
 	public void UpCameraActive()
 	{
+		if (!leftCamera) {
+			findCameras ();
+		}
 		frontCamera.SetActive (true);
 		leftCamera.SetActive (false);
 		rightCamera.SetActive (false);
@@ -72,6 +79,9 @@ public class CameraController : MonoBehaviour {
 	}
 	public void DownCameraActive()
 	{
+		if (!leftCamera) {
+			findCameras ();
+		}
 		RccCamera.SetActive (true);
 		leftCamera.SetActive (false);
 		rightCamera.SetActive (false);

@@ -155,10 +155,12 @@ public class GameManager : MonoBehaviour {
 	}
 	/// <summary>
 	/// Cash is awarded and the next level unlocked from currentLevel, which runs from 0 to 9;
-	/// values outside that range change nothing.
+	/// values outside that range change nothing. Only the first call after the level loads counts.
 	/// </summary>
 	public void levelComplete()
 	{
+		if (isPlayerReached)
+			return;
 		levelCompleteMenu.SetActive (true);
 		cashEarned (PlayerPositionManager.currentLevel);
 		isPlayerReached = true;

@@ -164,6 +164,8 @@ namespace UnityEngine
 		/// </summary>
 		public void Invoke(string methodName, float time) => SceneManager.invokes.Add((this, methodName, Time.time + time));
 
+		public void CancelInvoke(string methodName) => SceneManager.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+
 		/// <summary>
 		/// The first step runs at once; null waits a frame, an AsyncOperation until it is done.
 		/// </summary>

@@ -242,7 +242,7 @@ public class JobTests
 	public void LevelCompleteAwardsCashStarsAndTheNextLevel()
 	{
 		ToLevel(0);
-		Play("collide Destination Vehicle");
+		Play("trigger Destination Vehicle", "collide Destination Vehicle", "collide Destination Vehicle", "wait 7.1");
 		Assert.Equal("赚取现金 1000", Get<GameManager>().cashEarn.text);
 		Assert.Equal(new[] { true, true, true }, Stars("Star"));
 		Assert.Equal("levelOneStars=3,levelTwo=1,playerCash=1000", Prefs());
