@@ -166,7 +166,7 @@ public class GameManager : MonoBehaviour {
 		isPlayerReached = true;
 		starsRecieved = mTimeManager.givingStars ();
 		showOnStars (starsRecieved);
-		savingStartToPrefs (PlayerPositionManager.currentLevel);
+		savingStarsToPrefs (PlayerPositionManager.currentLevel);
 		unlockLevels (PlayerPositionManager.currentLevel);
 
 	}
@@ -199,7 +199,7 @@ public class GameManager : MonoBehaviour {
 	/// Level index 0 to 9 maps to the keys "levelOneStars" to "levelTenStars" that LevelLockManager
 	/// reads back.
 	/// </summary>
-	void savingStartToPrefs(int number)
+	void savingStarsToPrefs(int number)
 	{
 		switch (number) {
 		case 0:
