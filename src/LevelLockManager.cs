@@ -89,8 +89,7 @@ public class LevelLockManager : MonoBehaviour {
 		// buttons[i] must match levelLocks[i], so the first button in the array belongs to level
 		// two.
 		for (int i = 0; i < levelLocks.Length; i++) {
-			int num = levelLocks [i];	
-			if (num == 0) {
+			if (levelLocks [i] == 0) {
 
 				buttons [i].transform.GetComponent<Button> ().interactable = false;
 			} else {
@@ -171,9 +170,8 @@ public class LevelLockManager : MonoBehaviour {
 	public void UnlockVideo(int i)
 	{
 		ADManager._instance.showVideo (()=>{
-			var num = i;
-			print (num);
-			switch(num)
+			print (i);
+			switch(i)
 			{
 				case 2:
 					PlayerPrefs.SetInt ("levelTwo", 1);
