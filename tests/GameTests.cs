@@ -10,12 +10,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job of ../shared/JOBS.md played through the example's scenes and commands, then the rules
-/// the jobs rest on.
+/// The game played through the example's scenes and commands, one test for each thing it does,
+/// then the rules those rest on.
 /// </summary>
-public class JobTests
+public class GameTests
 {
-	public JobTests()
+	public GameTests()
 	{
 		PlayerPrefs.DeleteAll();
 		GameManager.Scene = 0;
